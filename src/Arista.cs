@@ -126,7 +126,7 @@ public class Arista : Figura
     {
         if (!control.enBoton())
         {
-            if (getModo() == Modo.IR)
+            if (getModo() == Modo.NADA)
             {
                 control.crearMenuArista(this);
             }

@@ -3,17 +3,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 
-public enum Algoritmo
-{
-    CONEXO,
-    EULER,
-    HAM,
-    PRIM,
-    KRUSKAL,
-    COLORACION,
-    EMPAREJAMIENTO
-}
-
 /// <summary>
 /// Drives one graph algorithm step by step over every Nodo and Arista in the scene, keeping its
 /// progress in the lists below until terminado is set.

@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum Modo
-{
-    NADA,
-    CREAR,
-    BORRAR
-}
-
 /// <summary>
 /// Base for clickable scene objects: holds the current edit mode and the displayed colour.
 /// </summary>
