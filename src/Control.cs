@@ -232,15 +232,13 @@ public class Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Duplicates are avoided by exact match on (ident, weight), so the same neighbor with a
-    /// different weight adds a second entry.
+    /// Keeps one entry per neighbor: the entry for that neighbor is replaced by one with the
+    /// edge's current weight.
     /// </summary>
     public void actualizarNodos(Arista arista, Nodo principio, Nodo fin)
     {
-        if (!principio.adyacentes.Contains(new Vector2(fin.ident, arista.peso)))
-        {
-            principio.adyacentes.Add(new Vector2(fin.ident, arista.peso));
-        }
+        principio.adyacentes.RemoveAll(ady => ady.x == fin.ident);
+        principio.adyacentes.Add(new Vector2(fin.ident, arista.peso));
 
         if (!principio.aristas.Contains(arista))
         {
@@ -254,8 +252,9 @@ public class Control : MonoBehaviour
 
         // In undirected mode the reverse adjacency is stored too; edge lists always get the edge
         // on both ends.
-        if (!dirigido && !fin.adyacentes.Contains(new Vector2(principio.ident, arista.peso)))
+        if (!dirigido)
         {
+            fin.adyacentes.RemoveAll(ady => ady.x == principio.ident);
             fin.adyacentes.Add(new Vector2(principio.ident, arista.peso));
         }
     }
