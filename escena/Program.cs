@@ -163,14 +163,12 @@ public static class Programa
     /// </summary>
     public static void Ejecutar(string linea)
     {
-        string[] partes = linea.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        if (partes.Length == 0)
+        string[] palabras = linea.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        Func<int, float> numero = i => float.Parse(palabras[i], CultureInfo.InvariantCulture);
+        switch (palabras.FirstOrDefault())
         {
-            return;
-        }
-        Func<int, float> numero = i => float.Parse(linea.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)[i], CultureInfo.InvariantCulture);
-        switch (partes[0])
-        {
+            case null:
+                return;
             case "clic":
                 Arrastrar(0, numero(1), numero(2), numero(1), numero(2), 0);
                 return;
@@ -186,16 +184,21 @@ public static class Programa
                 Input.rueda = 0;
                 return;
         }
-        GameObject obj = GameObject.Find(partes[0]);
-        MethodInfo metodo = null;
-        Component componente = obj?.GetComponents<Component>().FirstOrDefault(c => (metodo = c.GetType().GetMethod(partes.ElementAtOrDefault(1) ?? "")) != null);
-        if (obj == null || componente == null)
+        // A name may hold spaces, as "ColorGlobal (1)" does: the path is the shortest run of words
+        // that names an active object with a component whose public method is the next word.
+        for (int k = 1; k < palabras.Length; k++)
         {
-            Console.WriteLine(obj == null ? "no hay objeto activo " + partes[0] : "no hay método " + partes.ElementAtOrDefault(1));
-            return;
+            MethodInfo metodo = null;
+            Component componente = GameObject.Find(string.Join(" ", palabras.Take(k)))?.GetComponents<Component>()
+                .FirstOrDefault(c => (metodo = c.GetType().GetMethod(palabras[k])) != null);
+            if (componente != null)
+            {
+                string argumento = string.Join(" ", palabras.Skip(k + 1));
+                metodo.Invoke(componente, metodo.GetParameters().Select(p => Convert.ChangeType(argumento, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+                return;
+            }
         }
-        object[] argumentos = metodo.GetParameters().Select(p => Convert.ChangeType(partes[2], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        metodo.Invoke(componente, argumentos);
+        Console.WriteLine("no hay un objeto activo con ese método: " + linea);
     }
 
     static string Pantalla(Vector3 punto)
