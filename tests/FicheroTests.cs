@@ -69,8 +69,8 @@ public class FicheroTests : Escenario
     [Fact]
     public void DirigidoGuardaUnArcoPorParDelMayorAlMenorYNoDirigidoJuntaDosArcosConElMayorPeso()
     {
-        CargarTres("D\nN\n", "0 2 0 \n5 0 0 \n0 3 0 \n");
-        Assert.Equal(new[] { (1, 2, 2f), (2, 1, 5f), (3, 2, 3f) }, Arcos());
+        CargarTres("D\nN\n", "0 5 0 \n2 0 0 \n0 3 0 \n");
+        Assert.Equal(new[] { (1, 2, 5f), (2, 1, 2f), (3, 2, 3f) }, Arcos());
 
         Orden("Control setDirigido false");
         Assert.Equal(new[] { (2, 1, 5f), (3, 2, 3f) }, Arcos());
