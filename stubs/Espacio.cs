@@ -196,16 +196,17 @@ namespace UnityEngine
             float desde = 0, hasta = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
+                if (ds[i] == 0)
+                {
+                    if (Math.Abs(os[i]) > 0.5f)
+                    {
+                        return float.PositiveInfinity;
+                    }
+                    continue;
+                }
                 float t1 = (-0.5f - os[i]) / ds[i], t2 = (0.5f - os[i]) / ds[i];
-                if (ds[i] == 0 && Math.Abs(os[i]) > 0.5f)
-                {
-                    return float.PositiveInfinity;
-                }
-                if (ds[i] != 0)
-                {
-                    desde = Math.Max(desde, Math.Min(t1, t2));
-                    hasta = Math.Min(hasta, Math.Max(t1, t2));
-                }
+                desde = Math.Max(desde, Math.Min(t1, t2));
+                hasta = Math.Min(hasta, Math.Max(t1, t2));
             }
             return desde <= hasta ? desde : float.PositiveInfinity;
         }
