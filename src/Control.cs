@@ -15,6 +15,7 @@ public class Control : MonoBehaviour
     Matriz matrix;
     private bool stashDir = true;
     private bool stashPesos = true;
+    private float[,] stashMatriz;
 
     public bool grados = true;
     public bool nombres = true;
@@ -480,7 +481,8 @@ public class Control : MonoBehaviour
 
     /// <summary>
     /// Only the last neighbor entry matching the other endpoint is removed from each side. If none
-    /// matches, Remove is called with Vector2.zero, which normally finds nothing.
+    /// matches, Remove is called with Vector2.zero, which normally finds nothing. While a reverse
+    /// arc joins the same nodes, the entry on final is that arc's and stays.
     /// </summary>
     public void borrarArista(Arista arista)
     {
@@ -504,7 +506,10 @@ public class Control : MonoBehaviour
                 aQuitar = ady;
             }
         }
-        arista.final.adyacentes.Remove(aQuitar);
+        if (!arista.final.aristas.Exists(otra => otra.principio == arista.final && otra.final == arista.principio))
+        {
+            arista.final.adyacentes.Remove(aQuitar);
+        }
 
         // Edge idents are shifted down just like node idents, so incidence columns stay 1..m.
         Arista[] aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
@@ -710,10 +715,11 @@ public class Control : MonoBehaviour
 
         fondo.cambiaFondo(true);
 
-        // Direction and weights are saved before they are forced for the algorithm, and
-        // salirAlgoritmo restores them.
+        // Direction, weights and the adjacency matrix are saved before they are forced for the
+        // algorithm, and salirAlgoritmo restores them.
         stashDir = dirigido;
         stashPesos = conPesos;
+        stashMatriz = matrizAdyacencia();
 
         switch (modo)
         {
@@ -766,6 +772,7 @@ public class Control : MonoBehaviour
 
         // Edge colors are saved after setDirigido has rebuilt the edges, so colors from before the
         // rebuild are not kept.
+        aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
         foreach (Arista arista in aristas)
         {
             arista.stash = arista.color;
@@ -787,9 +794,10 @@ public class Control : MonoBehaviour
 
         fondo.cambiaFondo(false);
 
-        // Restoring direction rebuilds the edges again, so their stash only survives if the edge
-        // objects copy it over; the shown code does not show that happening.
-        setDirigido(stashDir);
+        // The saved matrix rebuilds the edges as they were, arcs included, so their stash does not
+        // survive.
+        dirigido = stashDir;
+        matrizToAristas(stashMatriz);
         setPesos(stashPesos);
 
         Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);

@@ -253,10 +253,11 @@ public class Ejecutor : MonoBehaviour
             {
                 Nodo nodo2 = null;
                 // Starts at the last odd-degree node found, because an Euler path must begin at
-                // one of the odd nodes; with none, any node works.
+                // one of the odd nodes; with none, any node works. A directed path begins at the
+                // odd node with more arcs out than in.
                 foreach (Nodo nodo in nodos)
                 {
-                    if (nodo.aristas.Count % 2 == 1)
+                    if (nodo.aristas.Count % 2 == 1 && (!control.dirigido || 2 * nodo.aristas.Count(x => x.principio == nodo) > nodo.aristas.Count))
                     {
                         nodo2 = nodo;
                     }
@@ -427,14 +428,13 @@ public class Ejecutor : MonoBehaviour
                 Arista arista2 = list[0];
                 foreach (Arista item in list)
                 {
-                    // Strict less-than keeps the earliest edge on a tie; the step message is set
-                    // only when a lighter edge replaces list[0].
+                    // Strict less-than keeps the earliest edge on a tie.
                     if (item.peso < arista2.peso)
                     {
                         arista2 = item;
-                        texto.text = "Escogemos la arista con menos peso de lo que hemos creado a un nodo nuevo";
                     }
                 }
+                texto.text = "Escogemos la arista con menos peso de lo que hemos creado a un nodo nuevo";
                 arista2.cambiaColor(colorActual);
                 if (actuales.Contains(arista2.final) && !actuales.Contains(arista2.principio))
                 {
@@ -622,8 +622,8 @@ public class Ejecutor : MonoBehaviour
     }
 
     /// <summary>
-    /// True when, after removing this edge and the already used non-bridge edges, every node is
-    /// still reachable from the first node in the scene.
+    /// True when, after removing this edge and the already used non-bridge edges, every node with
+    /// edges is still reachable from the first such node in the scene.
     /// </summary>
     private bool esNoPuente(Arista arista)
     {
@@ -631,8 +631,8 @@ public class Ejecutor : MonoBehaviour
         List<Nodo> list = new List<Nodo>();
         List<Nodo> nodos = new List<Nodo>(FindObjectsByType<Nodo>(FindObjectsSortMode.None));
         List<Nodo> list2 = new List<Nodo>();
-        // Throws on an empty scene; callers only reach here while an edge exists.
-        list2.Add(nodos[0]);
+        // Throws when no node has edges; callers only reach here while an edge exists.
+        list2.Add(nodos.Find(x => x.aristas.Count > 0));
         while (list2.Count > 0)
         {
             for (int num = list2.Count - 1; num >= 0; num--)
@@ -674,7 +674,7 @@ public class Ejecutor : MonoBehaviour
                 list2.Remove(list2[num]);
             }
         }
-        if (list.Count == nodos.Count)
+        if (list.Count == nodos.FindAll(x => x.aristas.Count > 0).Count)
         {
             result = true;
         }

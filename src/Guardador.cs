@@ -93,15 +93,15 @@ public class Guardador : MonoBehaviour
     /// </summary>
     private IEnumerator cargarFichero(string[] path)
     {
-        control.borrarTodo();
-        // Waits so objects removed by borrarTodo are gone before new ones are created.
-        yield return new WaitForSeconds(0.1f);
         string resultado = path[0];
-        // Unmatched names stop the load after the scene is already cleared.
+        // Unmatched names stop the load before the scene is cleared.
         if (!new Regex("[a-zA-Z_0-9]+\\.gra").IsMatch(resultado))
         {
             yield break;
         }
+        control.borrarTodo();
+        // Waits so objects removed by borrarTodo are gone before new ones are created.
+        yield return new WaitForSeconds(0.1f);
         using (StreamReader streamReader = new StreamReader(new FileStream(resultado, FileMode.Open, FileAccess.Read)))
         {
             string text = streamReader.ReadLine();

@@ -20,8 +20,9 @@ public class AlgoritmoTests : Escenario
     static Coloreo[] Colores(params Figura[] figuras) => figuras.Select(f => f.color).ToArray();
 
     [Theory, InlineData(false), InlineData(true)]
-    public void LasPartesConexasTomanUnColorCadaUnaYSalirDevuelveLosColores(bool todo)
+    public void LasPartesConexasTomanUnColorCadaUnaYSalirDevuelveLosColoresYLosArcos(bool todo)
     {
+        Orden("Control setDirigido true");
         Grafo(4, 1, 2, 3, 4);
         Orden("Canvas/UIPrincipal/Inferior/ColorGlobal changeColorGl 5");
 
@@ -32,6 +33,8 @@ public class AlgoritmoTests : Escenario
 
         Orden("Control salirAlgoritmo");
         Assert.All(Nodos, n => Assert.Equal(Coloreo.AMARILLO, n.color));
+        Assert.True(control.dirigido);
+        Assert.Equal(new[] { (1, 2), (3, 4) }, Aristas.Select(a => (a.principio.ident, a.final.ident)).OrderBy(a => a));
         Assert.Equal(Modo.NADA, N(1).getModo());
         Assert.NotNull(GameObject.Find("Canvas/UIPrincipal"));
         Assert.Null(GameObject.Find("Canvas/Pasos"));
@@ -39,12 +42,12 @@ public class AlgoritmoTests : Escenario
 
     /// <summary>
     /// The walk starts at node 4, whose first edge is the bridge to node 1: taken first, it would
-    /// strand the walk there.
+    /// strand the walk there. Node 5 has no edges and cuts nothing off.
     /// </summary>
     [Theory, InlineData(false), InlineData(true)]
     public void ElCaminoDeEulerTomaTodasLasAristasDejandoElPuenteParaElFinal(bool todo)
     {
-        Grafo(4, 4, 1, 2, 3, 3, 4, 4, 2);
+        Grafo(5, 4, 1, 2, 3, 3, 4, 4, 2);
 
         Ejecutar(1, todo, "Ahora que ya no hay más aristas a escoger, hemos terminado");
 

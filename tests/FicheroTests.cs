@@ -63,11 +63,11 @@ public class FicheroTests : Escenario
 
         File.WriteAllText(Path.Combine(Path.GetTempPath(), ".gra"), "N\nN\nNodo: 1\n(0.00, 0.00, 0.00)\n\n\n1\n0 \n");
         Cargar(Path.Combine(Path.GetTempPath(), ".gra"));
-        Assert.Empty(Nodos);
+        Assert.Equal(2, Nodos.Length);
     }
 
     [Fact]
-    public void DirigidoGuardaUnArcoPorParDelMayorAlMenorYNoDirigidoJuntaDosArcosConElMayorPeso()
+    public void DirigidoGuardaUnArcoPorParDelMayorAlMenorYNoDirigidoJuntaDosArcosConElMayorPesoYBorrarUnArcoDejaElContrario()
     {
         CargarTres("D\nN\n", "0 5 0 \n2 0 0 \n0 3 0 \n");
         Assert.Equal(new[] { (1, 2, 5f), (2, 1, 2f), (3, 2, 3f) }, Arcos());
@@ -79,6 +79,15 @@ public class FicheroTests : Escenario
         Orden("Control setDirigido true");
         Assert.Equal(new[] { (2, 1, 5f), (3, 2, 3f) }, Arcos());
         Assert.Empty(N(1).adyacentes);
+
+        // The two arcs between nodes 1 and 2 lie on one line: the click deletes one, and the other
+        // keeps its entry.
+        CargarTres("D\nN\n", "0 5 0 \n2 0 0 \n0 3 0 \n");
+        control.elegirAccion(3);
+        Clic(Aristas[0]);
+        float[,] matriz = control.matrizAdyacencia();
+        Assert.Equal(2, matriz.Cast<float>().Count(p => p > 0));
+        Assert.All(Aristas, a => Assert.Equal(a.peso, matriz[a.principio.ident - 1, a.final.ident - 1]));
     }
 
     /// <summary>
