@@ -699,7 +699,6 @@ public class Control : MonoBehaviour
     public void ejectutarAlgoritmo(int modo)
     {
         Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
-        Arista[] aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
 
         if (nodos.Length == 0)
         {
@@ -772,7 +771,7 @@ public class Control : MonoBehaviour
 
         // Edge colors are saved after setDirigido has rebuilt the edges, so colors from before the
         // rebuild are not kept.
-        aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
+        Arista[] aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
         foreach (Arista arista in aristas)
         {
             arista.stash = arista.color;
