@@ -58,7 +58,6 @@ public class Arista : Figura
                 if (Physics.Raycast(rayo, out hit) &&  hit.transform.gameObject.GetComponent<Nodo>() != null && hit.transform.gameObject.GetComponent<Nodo>() != principio && !principio.conectado(hit.transform.gameObject.GetComponent<Nodo>()))
                 {
                     final = hit.transform.gameObject.GetComponent<Nodo>();
-                    Arista[] todasLasAristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
                     control.actualizarNodos(this, principio, final);
                     setModo(Modo.CREAR);
                     GetComponent<BoxCollider>().enabled = true;

@@ -118,9 +118,9 @@ public class Control : MonoBehaviour
         if (!menu)
         {
             GameObject menuA = canvas.transform.Find("MenuArista").gameObject;
-            menuA.gameObject.SetActive(false);
+            menuA.SetActive(false);
             GameObject menuN = canvas.transform.Find("MenuNodo").gameObject;
-            menuN.gameObject.SetActive(true);
+            menuN.SetActive(true);
 
             GameObject nombre = menuN.transform.Find("Nombre").gameObject;
             GameObject color = menuN.transform.Find("Color").gameObject;
@@ -154,9 +154,9 @@ public class Control : MonoBehaviour
         if (!menu)
         {
             GameObject menuN = canvas.transform.Find("MenuNodo").gameObject;
-            menuN.gameObject.SetActive(false);
+            menuN.SetActive(false);
             GameObject menuA = canvas.transform.Find("MenuArista").gameObject;
-            menuA.gameObject.SetActive(true);
+            menuA.SetActive(true);
 
             GameObject peso = menuA.transform.Find("Peso").gameObject;
             GameObject color = menuA.transform.Find("Color").gameObject;
@@ -290,17 +290,17 @@ public class Control : MonoBehaviour
 
         if (mode == 0)
         {
-            canvas.transform.Find("UIPrincipal").Find("BarraH").gameObject.gameObject.SetActive(true);
+            canvas.transform.Find("UIPrincipal").Find("BarraH").gameObject.SetActive(true);
         }
 
         if (mode == 1)
         {
-            canvas.transform.Find("UIPrincipal").Find("BarraA").gameObject.gameObject.SetActive(true);
+            canvas.transform.Find("UIPrincipal").Find("BarraA").gameObject.SetActive(true);
         }
 
         if (mode == 2)
         {
-            canvas.transform.Find("UIPrincipal").Find("BarraG").gameObject.gameObject.SetActive(true);
+            canvas.transform.Find("UIPrincipal").Find("BarraG").gameObject.SetActive(true);
         }
 
         menu = true;
@@ -308,12 +308,12 @@ public class Control : MonoBehaviour
 
     public void cerrarTodo()
     {
-        canvas.transform.Find("UIPrincipal").Find("BarraH").gameObject.gameObject.SetActive(false);
-        canvas.transform.Find("UIPrincipal").Find("BarraA").gameObject.gameObject.SetActive(false);
-        canvas.transform.Find("UIPrincipal").Find("BarraG").gameObject.gameObject.SetActive(false);
+        canvas.transform.Find("UIPrincipal").Find("BarraH").gameObject.SetActive(false);
+        canvas.transform.Find("UIPrincipal").Find("BarraA").gameObject.SetActive(false);
+        canvas.transform.Find("UIPrincipal").Find("BarraG").gameObject.SetActive(false);
 
-        canvas.transform.Find("MenuNodo").gameObject.gameObject.SetActive(false);
-        canvas.transform.Find("MenuArista").gameObject.gameObject.SetActive(false);
+        canvas.transform.Find("MenuNodo").gameObject.SetActive(false);
+        canvas.transform.Find("MenuArista").gameObject.SetActive(false);
 
         matrix = Matriz.NADA;
         menu = false;
@@ -362,7 +362,7 @@ public class Control : MonoBehaviour
 
     public void actualizarColor(Coloreo color)
     {
-        Figura[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
+        Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
 
         foreach (Nodo nodo in nodos)
         {
@@ -376,7 +376,7 @@ public class Control : MonoBehaviour
 
     public void actualizarColorA(Coloreo color)
     {
-        Figura[] aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
+        Arista[] aristas = FindObjectsByType<Arista>(FindObjectsSortMode.None);
 
         foreach (Arista arista in aristas)
         {

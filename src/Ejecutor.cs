@@ -464,19 +464,18 @@ public class Ejecutor : MonoBehaviour
         Arista arista3 = null;
         List<Nodo> list = null;
         List<Nodo> list2 = null;
-        Arista[] array = aristas;
         int num = 0;
         while (true)
         {
-            if (num < array.Length)
+            if (num < aristas.Length)
             {
-                Arista arista = array[num];
+                Arista arista = aristas[num];
                 // Edges equal in weight to the current best are skipped, so ties go to the earlier
                 // edge.
                 if (arista3 == null || arista.peso < arista3.peso)
                 {
-                    List<Nodo> list3 = conjuntos.Find((List<Nodo> x) => x.Contains(arista.principio));
-                    List<Nodo> list4 = conjuntos.Find((List<Nodo> x) => x.Contains(arista.final));
+                    List<Nodo> list3 = conjuntos.Find(x => x.Contains(arista.principio));
+                    List<Nodo> list4 = conjuntos.Find(x => x.Contains(arista.final));
                     if (list3 != list4)
                     {
                         arista3 = arista;
@@ -528,8 +527,7 @@ public class Ejecutor : MonoBehaviour
         if (actuales.Count == 0)
         {
             Nodo nodo2 = null;
-            Nodo[] array = nodos;
-            foreach (Nodo nodo in array)
+            foreach (Nodo nodo in nodos)
             {
                 // Keeps the unvisited node with the most edges; ties go to the first one met.
                 if ((!(nodo2 == null) && !(nodo.aristas.Count > nodo2.aristas.Count)) || visitados.Contains(nodo))
@@ -548,21 +546,18 @@ public class Ejecutor : MonoBehaviour
                 // unless the graph is empty.
                 actuales.Add(nodos[0]);
             }
-            Coloreo coloreo = findColor(actuales[0]);
-            actuales[0].cambiaColor(coloreo);
+            actuales[0].cambiaColor(findColor(actuales[0]));
             texto.text = "Escogemos un nodo aleatorio, y le damos una coloración";
             return;
         }
         // Backwards for the same reason as in ejecutarConexo: appended neighbours land above num.
         for (int num = actuales.Count - 1; num >= 0; num--)
         {
-            Coloreo coloreo2 = findColor(actuales[num]);
-            actuales[num].cambiaColor(coloreo2);
+            actuales[num].cambiaColor(findColor(actuales[num]));
             foreach (Vector2 adyacente in actuales[num].adyacentes)
             {
                 Nodo nodo3 = null;
-                Nodo[] array = nodos;
-                foreach (Nodo nodo in array)
+                foreach (Nodo nodo in nodos)
                 {
                     if (nodo.ident == (int)adyacente.x && !visitados.Contains(nodo) && !actuales.Contains(nodo))
                     {
@@ -588,8 +583,7 @@ public class Ejecutor : MonoBehaviour
     private void ejecutarPareja(Nodo[] nodos, Arista[] aristas)
     {
         Arista arista2 = null;
-        Arista[] array = aristas;
-        foreach (Arista arista in array)
+        foreach (Arista arista in aristas)
         {
             if (!visitados.Contains(arista.principio) && !visitados.Contains(arista.final))
             {
@@ -627,7 +621,6 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     private bool esNoPuente(Arista arista)
     {
-        bool result = false;
         List<Nodo> list = new List<Nodo>();
         List<Nodo> nodos = new List<Nodo>(FindObjectsByType<Nodo>(FindObjectsSortMode.None));
         List<Nodo> list2 = new List<Nodo>();
@@ -674,11 +667,7 @@ public class Ejecutor : MonoBehaviour
                 list2.Remove(list2[num]);
             }
         }
-        if (list.Count == nodos.FindAll(x => x.aristas.Count > 0).Count)
-        {
-            result = true;
-        }
-        return result;
+        return list.Count == nodos.FindAll(x => x.aristas.Count > 0).Count;
     }
 
     /// <summary>
@@ -691,8 +680,7 @@ public class Ejecutor : MonoBehaviour
         Nodo[] array = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
         foreach (Vector2 adyacente in nodo.adyacentes)
         {
-            Nodo[] array2 = array;
-            foreach (Nodo nodo2 in array2)
+            foreach (Nodo nodo2 in array)
             {
                 if ((int)adyacente.x == nodo2.ident)
                 {
@@ -700,7 +688,7 @@ public class Ejecutor : MonoBehaviour
                 }
             }
         }
-        List<Coloreo> conflictos = list.ConvertAll((Nodo x) => x.color);
+        List<Coloreo> conflictos = list.ConvertAll(x => x.color);
         Coloreo result = Coloreo.BLANCO;
         foreach (Coloreo value in System.Enum.GetValues(typeof(Coloreo)))
         {
@@ -726,8 +714,7 @@ public class Ejecutor : MonoBehaviour
         visitadas = new List<Arista>();
         visitadasP = new List<Arista>();
         conjuntos = new List<List<Nodo>>();
-        Nodo[] array2 = array;
-        foreach (Nodo nodo in array2)
+        foreach (Nodo nodo in array)
         {
             List<Nodo> nodoss = new List<Nodo>();
             nodoss.Add(nodo);

@@ -59,8 +59,7 @@ public class Guardador : MonoBehaviour
             {
                 streamWriter.WriteLine("N");
             }
-            Nodo[] array2 = array;
-            foreach (Nodo nodo in array2)
+            foreach (Nodo nodo in array)
             {
                 streamWriter.WriteLine("Nodo: " + nodo.ident);
                 // Vector3 default formatting gives "(x, y, z)", which cargarFichero parses back

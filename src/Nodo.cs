@@ -106,14 +106,14 @@ public class Nodo : Figura
     {
         foreach (Vector2 adyacente in adyacentes)
         {
-            if (adyacente.x == (float)nodo.ident)
+            if (adyacente.x == nodo.ident)
             {
                 return true;
             }
         }
         foreach (Vector2 adyacente2 in nodo.adyacentes)
         {
-            if (adyacente2.x == (float)ident)
+            if (adyacente2.x == ident)
             {
                 return true;
             }
