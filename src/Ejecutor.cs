@@ -49,9 +49,9 @@ public class Ejecutor : MonoBehaviour
     {
         foreach (Nodo nodo in FindObjectsByType<Nodo>(FindObjectsSortMode.None))
         {
-            List<Nodo> nodoss = new List<Nodo>();
-            nodoss.Add(nodo);
-            conjuntos.Add(nodoss);
+            List<Nodo> conjunto = new List<Nodo>();
+            conjunto.Add(nodo);
+            conjuntos.Add(conjunto);
         }
         colorActual = Coloreo.ROJO;
         switch (algoritmo)
@@ -251,7 +251,7 @@ public class Ejecutor : MonoBehaviour
         {
             if (actuales.Count == 0)
             {
-                Nodo nodo2 = null;
+                Nodo inicio = null;
                 // Starts at the last odd-degree node found, because an Euler path must begin at
                 // one of the odd nodes; with none, any node works. A directed path begins at the
                 // odd node with more arcs out than in.
@@ -259,12 +259,12 @@ public class Ejecutor : MonoBehaviour
                 {
                     if (nodo.aristas.Count % 2 == 1 && (!control.dirigido || 2 * nodo.aristas.Count(x => x.principio == nodo) > nodo.aristas.Count))
                     {
-                        nodo2 = nodo;
+                        inicio = nodo;
                     }
                 }
-                if (nodo2 != null)
+                if (inicio != null)
                 {
-                    actuales.Add(nodo2);
+                    actuales.Add(inicio);
                 }
                 else
                 {
@@ -275,23 +275,23 @@ public class Ejecutor : MonoBehaviour
             }
             else
             {
-                Arista arista2 = null;
+                Arista elegida = null;
                 foreach (Arista arista in actuales[0].aristas)
                 {
                     // In a directed graph only edges leaving the current node may be followed.
                     if (!visitadas.Contains(arista) && (arista.principio == actuales[0] || !control.dirigido) && esNoPuente(arista))
                     {
-                        arista2 = arista;
+                        elegida = arista;
                         break;
                     }
                 }
-                if (arista2 == null)
+                if (elegida == null)
                 {
                     foreach (Arista arista in actuales[0].aristas)
                     {
                         if (!visitadas.Contains(arista) && (arista.principio == actuales[0] || !control.dirigido))
                         {
-                            arista2 = arista;
+                            elegida = arista;
                             // Recorded so esNoPuente counts this crossed bridge as still
                             // connecting its ends.
                             visitadasP.Add(arista);
@@ -299,19 +299,19 @@ public class Ejecutor : MonoBehaviour
                         }
                     }
                 }
-                if (arista2 != null)
+                if (elegida != null)
                 {
-                    arista2.cambiaColor(colorActual);
-                    visitadas.Add(arista2);
+                    elegida.cambiaColor(colorActual);
+                    visitadas.Add(elegida);
                     visitados.Add(actuales[0]);
                     // Moves to the other end of the chosen edge whichever way round it is stored.
-                    if (actuales[0] == arista2.final)
+                    if (actuales[0] == elegida.final)
                     {
-                        actuales[0] = arista2.principio;
+                        actuales[0] = elegida.principio;
                     }
                     else
                     {
-                        actuales[0] = arista2.final;
+                        actuales[0] = elegida.final;
                     }
                     actuales[0].cambiaColor(colorActual);
                     texto.text = "Escogemos una arista adyacente a la actual";
@@ -346,7 +346,7 @@ public class Ejecutor : MonoBehaviour
             texto.text = "Escogemos una nodo para empezar";
             return;
         }
-        Arista arista2 = null;
+        Arista elegida = null;
         // Keeps the last qualifying edge in the list, not the first.
         foreach (Arista arista in actuales[0].aristas)
         {
@@ -354,25 +354,25 @@ public class Ejecutor : MonoBehaviour
             {
                 if (!visitados.Contains(arista.final))
                 {
-                    arista2 = arista;
+                    elegida = arista;
                 }
             }
             else if (!visitados.Contains(arista.principio) && !control.dirigido)
             {
-                arista2 = arista;
+                elegida = arista;
             }
         }
-        if (arista2 != null)
+        if (elegida != null)
         {
             visitados.Add(actuales[0]);
-            arista2.cambiaColor(colorActual);
-            if (actuales[0] == arista2.final)
+            elegida.cambiaColor(colorActual);
+            if (actuales[0] == elegida.final)
             {
-                actuales[0] = arista2.principio;
+                actuales[0] = elegida.principio;
             }
             else
             {
-                actuales[0] = arista2.final;
+                actuales[0] = elegida.final;
             }
             actuales[0].cambiaColor(colorActual);
             texto.text = "Escogemos un nodo adyacente al actual";
@@ -403,7 +403,7 @@ public class Ejecutor : MonoBehaviour
         }
         else
         {
-            List<Arista> list = new List<Arista>();
+            List<Arista> candidatas = new List<Arista>();
             foreach (Nodo nodo in actuales)
             {
                 foreach (Arista arista in nodo.aristas)
@@ -412,39 +412,39 @@ public class Ejecutor : MonoBehaviour
                     // either end.
                     if (arista.principio == nodo)
                     {
-                        if (!actuales.Contains(arista.final) && !list.Contains(arista))
+                        if (!actuales.Contains(arista.final) && !candidatas.Contains(arista))
                         {
-                            list.Add(arista);
+                            candidatas.Add(arista);
                         }
                     }
-                    else if (!actuales.Contains(arista.principio) && !control.dirigido && !list.Contains(arista))
+                    else if (!actuales.Contains(arista.principio) && !control.dirigido && !candidatas.Contains(arista))
                     {
-                        list.Add(arista);
+                        candidatas.Add(arista);
                     }
                 }
             }
-            if (list.Count > 0)
+            if (candidatas.Count > 0)
             {
-                Arista arista2 = list[0];
-                foreach (Arista item in list)
+                Arista elegida = candidatas[0];
+                foreach (Arista item in candidatas)
                 {
                     // Strict less-than keeps the earliest edge on a tie.
-                    if (item.peso < arista2.peso)
+                    if (item.peso < elegida.peso)
                     {
-                        arista2 = item;
+                        elegida = item;
                     }
                 }
                 texto.text = "Escogemos la arista con menos peso de lo que hemos creado a un nodo nuevo";
-                arista2.cambiaColor(colorActual);
-                if (actuales.Contains(arista2.final) && !actuales.Contains(arista2.principio))
+                elegida.cambiaColor(colorActual);
+                if (actuales.Contains(elegida.final) && !actuales.Contains(elegida.principio))
                 {
-                    actuales.Add(arista2.principio);
-                    arista2.principio.cambiaColor(colorActual);
+                    actuales.Add(elegida.principio);
+                    elegida.principio.cambiaColor(colorActual);
                 }
-                else if (!actuales.Contains(arista2.final))
+                else if (!actuales.Contains(elegida.final))
                 {
-                    actuales.Add(arista2.final);
-                    arista2.final.cambiaColor(colorActual);
+                    actuales.Add(elegida.final);
+                    elegida.final.cambiaColor(colorActual);
                 }
             }
             else
@@ -461,46 +461,47 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     private void ejecutarKrusk(Nodo[] nodos, Arista[] aristas)
     {
-        Arista arista3 = null;
-        List<Nodo> list = null;
-        List<Nodo> list2 = null;
-        int num = 0;
+        Arista elegida = null;
+        List<Nodo> conjuntoPrincipio = null;
+        List<Nodo> conjuntoFinal = null;
+        int i = 0;
         while (true)
         {
-            if (num < aristas.Length)
+            if (i < aristas.Length)
             {
-                Arista arista = aristas[num];
+                Arista arista = aristas[i];
                 // Edges equal in weight to the current best are skipped, so ties go to the earlier
                 // edge.
-                if (arista3 == null || arista.peso < arista3.peso)
+                if (elegida == null || arista.peso < elegida.peso)
                 {
-                    List<Nodo> list3 = conjuntos.Find(x => x.Contains(arista.principio));
-                    List<Nodo> list4 = conjuntos.Find(x => x.Contains(arista.final));
-                    if (list3 != list4)
+                    List<Nodo> delPrincipio = conjuntos.Find(x => x.Contains(arista.principio));
+                    List<Nodo> delFinal = conjuntos.Find(x => x.Contains(arista.final));
+                    if (delPrincipio != delFinal)
                     {
-                        arista3 = arista;
-                        list = list3;
-                        list2 = list4;
+                        elegida = arista;
+                        conjuntoPrincipio = delPrincipio;
+                        conjuntoFinal = delFinal;
                     }
                 }
-                num++;
+                i++;
                 continue;
             }
-            if (arista3 != null)
+            if (elegida != null)
             {
-                foreach (Nodo item in list2)
+                foreach (Nodo item in conjuntoFinal)
                 {
-                    if (!list.Contains(item))
+                    if (!conjuntoPrincipio.Contains(item))
                     {
-                        list.Add(item);
+                        conjuntoPrincipio.Add(item);
                     }
                 }
-                // Merges by reference: list absorbs list2's nodes and list2 leaves conjuntos, so
-                // Find later returns the merged list for both ends.
-                conjuntos.Remove(list2);
-                arista3.cambiaColor(colorActual);
-                arista3.principio.cambiaColor(colorActual);
-                arista3.final.cambiaColor(colorActual);
+                // Merges by reference: conjuntoPrincipio absorbs conjuntoFinal's nodes and
+                // conjuntoFinal leaves conjuntos, so Find later returns the merged set for both
+                // ends.
+                conjuntos.Remove(conjuntoFinal);
+                elegida.cambiaColor(colorActual);
+                elegida.principio.cambiaColor(colorActual);
+                elegida.final.cambiaColor(colorActual);
                 texto.text = "Escogemos la arista con menos peso de las que se pueden unir dos conjuntos de nodos";
             }
             else
@@ -526,19 +527,19 @@ public class Ejecutor : MonoBehaviour
         }
         if (actuales.Count == 0)
         {
-            Nodo nodo2 = null;
+            Nodo mayor = null;
             foreach (Nodo nodo in nodos)
             {
                 // Keeps the unvisited node with the most edges; ties go to the first one met.
-                if ((!(nodo2 == null) && !(nodo.aristas.Count > nodo2.aristas.Count)) || visitados.Contains(nodo))
+                if ((!(mayor == null) && !(nodo.aristas.Count > mayor.aristas.Count)) || visitados.Contains(nodo))
                 {
                     continue;
                 }
-                nodo2 = nodo;
+                mayor = nodo;
             }
-            if (nodo2 != null)
+            if (mayor != null)
             {
-                actuales.Add(nodo2);
+                actuales.Add(mayor);
             }
             else
             {
@@ -550,28 +551,28 @@ public class Ejecutor : MonoBehaviour
             texto.text = "Escogemos un nodo aleatorio, y le damos una coloración";
             return;
         }
-        // Backwards for the same reason as in ejecutarConexo: appended neighbours land above num.
-        for (int num = actuales.Count - 1; num >= 0; num--)
+        // Backwards for the same reason as in ejecutarConexo: appended neighbours land above i.
+        for (int i = actuales.Count - 1; i >= 0; i--)
         {
-            actuales[num].cambiaColor(findColor(actuales[num]));
-            foreach (Vector2 adyacente in actuales[num].adyacentes)
+            actuales[i].cambiaColor(findColor(actuales[i]));
+            foreach (Vector2 adyacente in actuales[i].adyacentes)
             {
-                Nodo nodo3 = null;
+                Nodo vecino = null;
                 foreach (Nodo nodo in nodos)
                 {
                     if (nodo.ident == (int)adyacente.x && !visitados.Contains(nodo) && !actuales.Contains(nodo))
                     {
-                        nodo3 = nodo;
+                        vecino = nodo;
                         break;
                     }
                 }
-                if (nodo3 != null)
+                if (vecino != null)
                 {
-                    actuales.Add(nodo3);
+                    actuales.Add(vecino);
                 }
             }
-            visitados.Add(actuales[num]);
-            actuales.Remove(actuales[num]);
+            visitados.Add(actuales[i]);
+            actuales.Remove(actuales[i]);
             texto.text = "Los nodos que sean actuales deben de tener una coloración diferente a sus antecesores, y ahora sus actuamos sobre sus adyacentes";
         }
     }
@@ -582,21 +583,21 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     private void ejecutarPareja(Nodo[] nodos, Arista[] aristas)
     {
-        Arista arista2 = null;
+        Arista elegida = null;
         foreach (Arista arista in aristas)
         {
             if (!visitados.Contains(arista.principio) && !visitados.Contains(arista.final))
             {
-                arista2 = arista;
+                elegida = arista;
             }
         }
-        if (arista2 != null)
+        if (elegida != null)
         {
-            visitados.Add(arista2.principio);
-            visitados.Add(arista2.final);
-            arista2.final.cambiaColor(colorActual);
-            arista2.principio.cambiaColor(colorActual);
-            arista2.cambiaColor(colorActual);
+            visitados.Add(elegida.principio);
+            visitados.Add(elegida.final);
+            elegida.final.cambiaColor(colorActual);
+            elegida.principio.cambiaColor(colorActual);
+            elegida.cambiaColor(colorActual);
             texto.text = "Escogemos una arista cuyos nodos no tengan pareja";
         }
         else
@@ -621,53 +622,53 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     private bool esNoPuente(Arista arista)
     {
-        List<Nodo> list = new List<Nodo>();
+        List<Nodo> alcanzados = new List<Nodo>();
         List<Nodo> nodos = new List<Nodo>(FindObjectsByType<Nodo>(FindObjectsSortMode.None));
-        List<Nodo> list2 = new List<Nodo>();
+        List<Nodo> frontera = new List<Nodo>();
         // Throws when no node has edges; callers only reach here while an edge exists.
-        list2.Add(nodos.Find(x => x.aristas.Count > 0));
-        while (list2.Count > 0)
+        frontera.Add(nodos.Find(x => x.aristas.Count > 0));
+        while (frontera.Count > 0)
         {
-            for (int num = list2.Count - 1; num >= 0; num--)
+            for (int i = frontera.Count - 1; i >= 0; i--)
             {
-                foreach (Vector2 adyacente in list2[num].adyacentes)
+                foreach (Vector2 adyacente in frontera[i].adyacentes)
                 {
                     Nodo nodo = null;
                     foreach (Nodo item in nodos)
                     {
                         // Skips neighbours that are not this one, and the edge under test itself,
                         // seen from either end.
-                        if (!((int)adyacente.x == item.ident) || (esArista(arista, list2[num]) && esArista(arista, item)))
+                        if (!((int)adyacente.x == item.ident) || (esArista(arista, frontera[i]) && esArista(arista, item)))
                         {
                             continue;
                         }
-                        bool flag = true;
+                        bool libre = true;
                         foreach (Arista visitada in visitadas)
                         {
-                            if (esArista(visitada, list2[num]) && esArista(visitada, item) && !visitadasP.Contains(visitada))
+                            if (esArista(visitada, frontera[i]) && esArista(visitada, item) && !visitadasP.Contains(visitada))
                             {
-                                flag = false;
+                                libre = false;
                             }
                         }
-                        if (flag)
+                        if (libre)
                         {
                             nodo = item;
                         }
                     }
-                    // Nodes already in list are not queued again, which ends the search on cycles.
-                    if (nodo != null && !list.Contains(nodo))
+                    // Nodes already reached are not queued again, which ends the search on cycles.
+                    if (nodo != null && !alcanzados.Contains(nodo))
                     {
-                        list2.Add(nodo);
+                        frontera.Add(nodo);
                     }
                 }
-                if (!list.Contains(list2[num]))
+                if (!alcanzados.Contains(frontera[i]))
                 {
-                    list.Add(list2[num]);
+                    alcanzados.Add(frontera[i]);
                 }
-                list2.Remove(list2[num]);
+                frontera.Remove(frontera[i]);
             }
         }
-        return list.Count == nodos.FindAll(x => x.aristas.Count > 0).Count;
+        return alcanzados.Count == nodos.FindAll(x => x.aristas.Count > 0).Count;
     }
 
     /// <summary>
@@ -676,19 +677,19 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     private Coloreo findColor(Nodo nodo)
     {
-        List<Nodo> list = new List<Nodo>();
-        Nodo[] array = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
+        List<Nodo> vecinos = new List<Nodo>();
+        Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
         foreach (Vector2 adyacente in nodo.adyacentes)
         {
-            foreach (Nodo nodo2 in array)
+            foreach (Nodo vecino in nodos)
             {
-                if ((int)adyacente.x == nodo2.ident)
+                if ((int)adyacente.x == vecino.ident)
                 {
-                    list.Add(nodo2);
+                    vecinos.Add(vecino);
                 }
             }
         }
-        List<Coloreo> conflictos = list.ConvertAll(x => x.color);
+        List<Coloreo> conflictos = vecinos.ConvertAll(x => x.color);
         Coloreo result = Coloreo.BLANCO;
         foreach (Coloreo value in System.Enum.GetValues(typeof(Coloreo)))
         {
@@ -707,18 +708,18 @@ public class Ejecutor : MonoBehaviour
     /// </summary>
     public void Reset()
     {
-        Nodo[] array = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
+        Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
         terminado = false;
         actuales = new List<Nodo>();
         visitados = new List<Nodo>();
         visitadas = new List<Arista>();
         visitadasP = new List<Arista>();
         conjuntos = new List<List<Nodo>>();
-        foreach (Nodo nodo in array)
+        foreach (Nodo nodo in nodos)
         {
-            List<Nodo> nodoss = new List<Nodo>();
-            nodoss.Add(nodo);
-            conjuntos.Add(nodoss);
+            List<Nodo> conjunto = new List<Nodo>();
+            conjunto.Add(nodo);
+            conjuntos.Add(conjunto);
         }
         // Differs from the value Starter sets, so after a Reset connected parts begin from the
         // colour after NEGRO.
