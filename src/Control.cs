@@ -321,14 +321,14 @@ public class Control : MonoBehaviour
 
     public void cambiarLateral()
     {
-        GameObject laberal = canvas.transform.Find("UIPrincipal").Find("Inferior").gameObject;
+        GameObject lateral = canvas.transform.Find("UIPrincipal").Find("Inferior").gameObject;
 
-        if (laberal.activeSelf) {
-            laberal.SetActive(false);
+        if (lateral.activeSelf) {
+            lateral.SetActive(false);
         }
         else
         {
-            laberal.SetActive(true);
+            lateral.SetActive(true);
         }
     }
 

@@ -40,7 +40,7 @@ public class Guardador : MonoBehaviour
     private void generarFichero(string[] path)
     {
         FileStream stream = new FileStream(path[0], FileMode.Create);
-        Nodo[] array = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
+        Nodo[] nodos = FindObjectsByType<Nodo>(FindObjectsSortMode.None);
         using (StreamWriter streamWriter = new StreamWriter(stream))
         {
             if (control.dirigido)
@@ -59,7 +59,7 @@ public class Guardador : MonoBehaviour
             {
                 streamWriter.WriteLine("N");
             }
-            foreach (Nodo nodo in array)
+            foreach (Nodo nodo in nodos)
             {
                 streamWriter.WriteLine("Nodo: " + nodo.ident);
                 // Vector3 default formatting gives "(x, y, z)", which cargarFichero parses back
@@ -70,15 +70,15 @@ public class Guardador : MonoBehaviour
             }
             // Empty line that ends the node list for the loader.
             streamWriter.Write("\n");
-            float[,] array3 = control.matrizAdyacencia();
-            streamWriter.WriteLine(array3.GetLength(0));
-            for (int j = 0; j < array3.GetLength(0); j++)
+            float[,] matriz = control.matrizAdyacencia();
+            streamWriter.WriteLine(matriz.GetLength(0));
+            for (int j = 0; j < matriz.GetLength(0); j++)
             {
-                for (int k = 0; k < array3.GetLength(1); k++)
+                for (int k = 0; k < matriz.GetLength(1); k++)
                 {
                     // Invariant culture keeps the decimal point fixed so files load the same in
                     // any locale.
-                    streamWriter.Write(array3[j, k].ToString(CultureInfo.InvariantCulture));
+                    streamWriter.Write(matriz[j, k].ToString(CultureInfo.InvariantCulture));
                     streamWriter.Write(" ");
                 }
                 streamWriter.Write("\n");
@@ -149,8 +149,8 @@ public class Guardador : MonoBehaviour
                 }
                 nodo.ident = int.Parse(match.Value);
                 // Splits "(x, y, z)" into three numbers.
-                string[] array = streamReader.ReadLine().Trim(')', '(').Split(", ");
-                Vector3 resul = new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture));
+                string[] coordenadas = streamReader.ReadLine().Trim(')', '(').Split(", ");
+                Vector3 resul = new Vector3(float.Parse(coordenadas[0], CultureInfo.InvariantCulture), float.Parse(coordenadas[1], CultureInfo.InvariantCulture), float.Parse(coordenadas[2], CultureInfo.InvariantCulture));
                 nodo.gameObject.transform.position = resul;
                 // Skips the blank line after each node record.
                 streamReader.ReadLine();
@@ -165,11 +165,11 @@ public class Guardador : MonoBehaviour
             float[,] cMatriz = new float[num, num];
             for (int j = 0; j < num; j++)
             {
-                string[] array2 = streamReader.ReadLine().Split(' ');
+                string[] fila = streamReader.ReadLine().Split(' ');
                 // Length - 1 drops the empty item after each row's trailing space.
-                for (int k = 0; k < array2.Length - 1; k++)
+                for (int k = 0; k < fila.Length - 1; k++)
                 {
-                    cMatriz[j, k] = float.Parse(array2[k], CultureInfo.InvariantCulture);
+                    cMatriz[j, k] = float.Parse(fila[k], CultureInfo.InvariantCulture);
                 }
             }
             control.matrizToAristas(cMatriz);

@@ -56,27 +56,27 @@ public class Nodo : Figura
         {
             pinchado = false;
         }
-        GameObject gameObject = transform.Find("Texto").gameObject;
+        GameObject texto = transform.Find("Texto").gameObject;
         if (control.nombres)
         {
-            gameObject.GetComponent<TextMeshPro>().text = nombre;
-            gameObject.SetActive(true);
+            texto.GetComponent<TextMeshPro>().text = nombre;
+            texto.SetActive(true);
         }
         else
         {
-            gameObject.SetActive(false);
+            texto.SetActive(false);
         }
-        GameObject gameObject2 = transform.Find("Grado").gameObject;
+        GameObject grado = transform.Find("Grado").gameObject;
         if (control.grados)
         {
-            gameObject2.GetComponent<TextMeshPro>().text = aristas.Count.ToString();
+            grado.GetComponent<TextMeshPro>().text = aristas.Count.ToString();
             // Offset keeps the degree label beside the node rather than on top of it.
-            gameObject2.transform.position = transform.position + new Vector3(3f, 0f, 3f);
-            gameObject2.SetActive(true);
+            grado.transform.position = transform.position + new Vector3(3f, 0f, 3f);
+            grado.SetActive(true);
         }
         else
         {
-            gameObject2.SetActive(false);
+            grado.SetActive(false);
         }
     }
 
